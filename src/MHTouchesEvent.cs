@@ -50,8 +50,8 @@ public class MHTouchesEvent : Singleton<MHTouchesEvent> {
 
 
     /// <summary>
-    /// Groups this frame's touches by phase in fingerId order; all lists are cleared before
-    /// returning, so nothing carries into the next frame.
+    /// Groups this frame's touches by phase in fingerId order and hands each non-empty group to its
+    /// handler; all lists are cleared before returning, so nothing carries into the next frame.
     /// </summary>
     public void MultiTouchEventDevice()
     {
@@ -98,6 +98,13 @@ public class MHTouchesEvent : Singleton<MHTouchesEvent> {
                 m_touchesListMoved.Add(touchData);
             }
         }
+
+        if( CallbackTouchesBegan != null && 0 < m_touchesListBegan.Count )
+            CallbackTouchesBegan( m_touchesListBegan.ToArray() );
+        if( CallbackTouchesEnded != null && 0 < m_touchesListEnded.Count )
+            CallbackTouchesEnded( m_touchesListEnded.ToArray() );
+        if( CallbackTouchesMoved != null && 0 < m_touchesListMoved.Count )
+            CallbackTouchesMoved( m_touchesListMoved.ToArray() );
 
         m_touchesList.Clear();
 
