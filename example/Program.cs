@@ -30,14 +30,29 @@ public class Program
         fill.AddComponent<TestCodes>();
 
         time.StartA();
+
+        // The cabinet's USB-serial link, as the plugin would drive it on Android 6 (SDK 23).
+        Application.platform = RuntimePlatform.Android;
+        AndroidJavaObject.sdkVersion = 23;
+        Nativeuart uart = Nativeuart.Instance;
+        uart.StartA();
+        uart.LoadLibrary();
+        uart.ComPortInit();
+        uart.Connect();
+        uart.MsgDeviceConnect("true");
+        uart.MsgReadData("{DEV01}");
+        foreach (char c in "{ARCADE01}")
+            uart.MsgReadData(c.ToString());
+
         for (int i = 0; i < 120; i++)
         {
-            // The host presses the mouse on frame 30 and lets go on frame 60.
-            Input.mouseButtonDown = i == 30;
-            Input.mouseButtonUp = i == 60;
+            // The host's finger 0 touches down on frame 30, moves, and lifts on frame 60.
+            Input.touches = i < 30 || 60 < i ? new Touch[0] : new[] { new Touch { phase = i == 30 ? TouchPhase.Began : i == 60 ? TouchPhase.Ended : TouchPhase.Moved } };
             Engine.Frame(1f / 60);
         }
 
+        uart.AppQuit();
+        Console.WriteLine("Nativeuart: sensor {0}, keypad {1}", MHSerialInterface.Instance.bIsConnectSensor, MHSerialInterface.Instance.bIsConnectKeypad);
         Console.WriteLine("MHTouchesEvent: began {0}, moved {1}, ended {2}", m_nBegan, m_nMoved, m_nEnded);
         Console.WriteLine("PrefabBulletAnim: active {0}, scale {1} x {2}", bullet.gameObject.activeSelf, bullet.transform.localScale.x, bullet.transform.localScale.y);
         Console.WriteLine("TestCodes: fill {0:F3}", fillImage.fillAmount);
