@@ -2,6 +2,8 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
+using PackageIO;
+
 /// <summary>
 /// Plays the engine's part: builds the scene, runs two seconds of game time at 1/60 s a frame and
 /// prints what each script shows at the end.
@@ -17,6 +19,19 @@ public class Program
         return child;
     }
 
+    // The art is missing: a blank sprite named after what it shows.
+    static Sprite Blank(string name)
+    {
+        Sprite sprite = Sprite.Create(new Texture2D(0, 0), new Rect(0, 0, 0, 0), new Vector2(0.5f, 0.5f));
+        sprite.name = name;
+        return sprite;
+    }
+
+    static T Child<T>(GameObject parent, string name) where T : Component
+    {
+        return Child(parent, name).AddComponent<T>();
+    }
+
     public static void Main()
     {
         MHTime time = new GameObject("MHTime").AddComponent<MHTime>();
@@ -28,6 +43,23 @@ public class Program
         GameObject fill = new GameObject("TestCodes");
         Image fillImage = fill.AddComponent<Image>();
         fill.AddComponent<TestCodes>();
+
+
+        // A lobby row and the master/slave chooser page, hidden until it is shown.
+        GameObject row = new GameObject("PrefabPackageItem");
+        row.AddComponent<Image>();
+        Child<Image>(row, "Thumbnail Image");
+        Child<Image>(row, "Bookmark Image");
+        Child(row, "New Game Image");
+        Child(row, "Action Image");
+        Child<Text>(row, "Thumbnail Text");
+        PrefabPackageItem item = row.AddComponent<PrefabPackageItem>();
+        item.SetSprite(new[] { Blank("bookmark on"), Blank("bookmark off") }, new[] { Blank("background") });
+        GameObject chooser = new GameObject("LauncherUIMasterCommand");
+        LauncherUIMasterCommand master = chooser.AddComponent<LauncherUIMasterCommand>();
+        master.MasterImage = Child<Image>(chooser, "Master Image");
+        master.SlaveImage = Child<Image>(chooser, "Slave Image");
+        chooser.SetActive(false);
 
         time.StartA();
 
@@ -52,6 +84,11 @@ public class Program
         }
 
         uart.AppQuit();
+
+        item.SetItem(0, (PackageInformation)PackageManager.Instance.GetPackage("SPACE RACE")[0]);
+        item.SelectItem();
+        item.RunItem();
+        Console.WriteLine("PrefabPackageItem: {0}, chooser shown {1} with {2} and {3}", item.strName, chooser.activeSelf && LauncherUICommandPost.Instance.bIsMasterSlaveShow, master.MasterImage.sprite.name, master.SlaveImage.sprite.name);
         Console.WriteLine("Nativeuart: sensor {0}, keypad {1}", MHSerialInterface.Instance.bIsConnectSensor, MHSerialInterface.Instance.bIsConnectKeypad);
         Console.WriteLine("MHTouchesEvent: began {0}, moved {1}, ended {2}", m_nBegan, m_nMoved, m_nEnded);
         Console.WriteLine("PrefabBulletAnim: active {0}, scale {1} x {2}", bullet.gameObject.activeSelf, bullet.transform.localScale.x, bullet.transform.localScale.y);

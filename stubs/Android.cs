@@ -16,6 +16,16 @@ namespace UnityEngine
             m_name = className;
         }
 
+        public void Call(string methodName, params object[] args)
+        {
+            Record(methodName, args);
+        }
+
+        public T Call<T>(string methodName, params object[] args)
+        {
+            return Answer<T>(methodName, args);
+        }
+
         public void CallStatic(string methodName, params object[] args)
         {
             Record(methodName, args);
@@ -23,18 +33,22 @@ namespace UnityEngine
 
         public T CallStatic<T>(string methodName, params object[] args)
         {
-            Record(methodName, args);
-            if (methodName == "GetSDKVer")
-                return (T)(object)sdkVersion;
-            return default(T);
+            return Answer<T>(methodName, args);
         }
 
-        // An object field gives a new stand-in object named after the field.
         public T GetStatic<T>(string fieldName)
         {
-            Record(fieldName);
+            return Answer<T>(fieldName);
+        }
+
+        // An object answer is a new stand-in object named after the member.
+        T Answer<T>(string member, params object[] args)
+        {
+            Record(member, args);
             if (typeof(T) == typeof(AndroidJavaObject))
-                return (T)(object)new AndroidJavaObject(fieldName);
+                return (T)(object)new AndroidJavaObject(member);
+            if (member == "GetSDKVer")
+                return (T)(object)sdkVersion;
             return default(T);
         }
 

@@ -1,6 +1,8 @@
 // Stand-in for what the Unity engine reads from its host (not the engine): the clock, input,
-// platform and log. What the host feeds is a plain static that the program or a test sets.
+// platform, log and saved settings. What the host feeds is a plain static that it sets.
 using System;
+using System.Collections.Generic;
+using System.IO;
 
 namespace UnityEngine
 {
@@ -59,6 +61,24 @@ namespace UnityEngine
     public static class Application
     {
         public static RuntimePlatform platform = RuntimePlatform.WindowsEditor;
+        public static string streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+    }
+
+    // Kept in memory for the run.
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, int> s_values = new Dictionary<string, int>();
+
+        public static void SetInt(string key, int value)
+        {
+            s_values[key] = value;
+        }
+
+        public static int GetInt(string key)
+        {
+            int value;
+            return s_values.TryGetValue(key, out value) ? value : 0;
+        }
     }
 
     public static class Debug
