@@ -61,6 +61,16 @@ public class Program
         master.SlaveImage = Child<Image>(chooser, "Slave Image");
         chooser.SetActive(false);
 
+        // An install row of the update page.
+        GameObject installRow = new GameObject("PrefabInstallPackageItem");
+        installRow.AddComponent<Image>();
+        Child<Image>(installRow, "Thumbnail Image");
+        Child<Image>(installRow, "Install Image");
+        Child(installRow, "Action Image");
+        Child<Text>(installRow, "Thumbnail Text");
+        PrefabInstallPackageItem installItem = installRow.AddComponent<PrefabInstallPackageItem>();
+        installItem.SetSprite(new[] { Blank("install off"), Blank("install on") }, new[] { Blank("background") });
+
         time.StartA();
 
         // The cabinet's USB-serial link, as the plugin would drive it on Android 6 (SDK 23).
@@ -89,6 +99,9 @@ public class Program
         item.SelectItem();
         item.RunItem();
         Console.WriteLine("PrefabPackageItem: {0}, chooser shown {1} with {2} and {3}", item.strName, chooser.activeSelf && LauncherUICommandPost.Instance.bIsMasterSlaveShow, master.MasterImage.sprite.name, master.SlaveImage.sprite.name);
+        installItem.SetItem(0, new PackageInstallInformation { name = "BALLOON POP", package = "com.arcade.balloonpop", sprite = Blank("com.arcade.balloonpop") });
+        installItem.InstallItem(true);
+        Console.WriteLine("PrefabInstallPackageItem: {0}, install {1}, chosen {2}", installItem.strName, installItem.install, string.Join(", ", LauncherUIUpdatePage.Instance.installPackages));
         Console.WriteLine("Nativeuart: sensor {0}, keypad {1}", MHSerialInterface.Instance.bIsConnectSensor, MHSerialInterface.Instance.bIsConnectKeypad);
         Console.WriteLine("MHTouchesEvent: began {0}, moved {1}, ended {2}", m_nBegan, m_nMoved, m_nEnded);
         Console.WriteLine("PrefabBulletAnim: active {0}, scale {1} x {2}", bullet.gameObject.activeSelf, bullet.transform.localScale.x, bullet.transform.localScale.y);

@@ -158,6 +158,7 @@ public class PrefabInstallPackageItem : MonoBehaviour
 
     public void InstallItem(bool install)
     {
+        InstallCheck(install);
     }
 
     public void SetSprite( Sprite[] installImages, Sprite[] backgroundImages)
