@@ -71,6 +71,22 @@ public class Program
         PrefabInstallPackageItem installItem = installRow.AddComponent<PrefabInstallPackageItem>();
         installItem.SetSprite(new[] { Blank("install off"), Blank("install on") }, new[] { Blank("background") });
 
+        // The level-threshold page and its 30 rows, for game 1.
+        LevelSettingPage page = new GameObject("LevelSettingPage").AddComponent<LevelSettingPage>();
+        for (int i = 0; i < 30; i++)
+        {
+            GameObject levelRow = Child(page.gameObject, "PrefabSettingLevelData " + i);
+            Child<Text>(levelRow, "Level Index Text");
+            Child<Text>(levelRow, "Level Info Text");
+            Child<Text>(levelRow, "Level Value Text");
+            GameObject guide = Child(levelRow, "Level Guide Image");
+            Child(guide, "Select Level Plus");
+            Child(guide, "Select Level Minus");
+            Child(levelRow, "Level Select Image");
+            page.levelDatas[i] = levelRow.AddComponent<PrefabSettingLevelData>();
+            page.levelDatas[i].SetName(i, (i + 1) * 1000, 1);
+        }
+
         time.StartA();
 
         // The cabinet's USB-serial link, as the plugin would drive it on Android 6 (SDK 23).
@@ -102,6 +118,9 @@ public class Program
         installItem.SetItem(0, new PackageInstallInformation { name = "BALLOON POP", package = "com.arcade.balloonpop", sprite = Blank("com.arcade.balloonpop") });
         installItem.InstallItem(true);
         Console.WriteLine("PrefabInstallPackageItem: {0}, install {1}, chosen {2}", installItem.strName, installItem.install, string.Join(", ", LauncherUIUpdatePage.Instance.installPackages));
+        page.levelDatas[3].UpValue();
+        Transform level = page.levelDatas[3].transform;
+        Console.WriteLine("PrefabSettingLevelData: {0} at {1}, range {2}", level.Find("Level Index Text").GetComponent<Text>().text, level.Find("Level Value Text").GetComponent<Text>().text, level.Find("Level Info Text").GetComponent<Text>().text);
         Console.WriteLine("Nativeuart: sensor {0}, keypad {1}", MHSerialInterface.Instance.bIsConnectSensor, MHSerialInterface.Instance.bIsConnectKeypad);
         Console.WriteLine("MHTouchesEvent: began {0}, moved {1}, ended {2}", m_nBegan, m_nMoved, m_nEnded);
         Console.WriteLine("PrefabBulletAnim: active {0}, scale {1} x {2}", bullet.gameObject.activeSelf, bullet.transform.localScale.x, bullet.transform.localScale.y);
