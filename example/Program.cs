@@ -19,17 +19,17 @@ public class Program
         return child;
     }
 
+    static T Child<T>(GameObject parent, string name) where T : Component
+    {
+        return Child(parent, name).AddComponent<T>();
+    }
+
     // The art is missing: a blank sprite named after what it shows.
     static Sprite Blank(string name)
     {
         Sprite sprite = Sprite.Create(new Texture2D(0, 0), new Rect(0, 0, 0, 0), new Vector2(0.5f, 0.5f));
         sprite.name = name;
         return sprite;
-    }
-
-    static T Child<T>(GameObject parent, string name) where T : Component
-    {
-        return Child(parent, name).AddComponent<T>();
     }
 
     public static void Main()
@@ -43,7 +43,6 @@ public class Program
         GameObject fill = new GameObject("TestCodes");
         Image fillImage = fill.AddComponent<Image>();
         fill.AddComponent<TestCodes>();
-
 
         // A lobby row and the master/slave chooser page, hidden until it is shown.
         GameObject row = new GameObject("PrefabPackageItem");
