@@ -65,11 +65,12 @@ namespace PackageIO
         /// </summary>
         public Sprite GetNetworkThumnail(string name)
         {
+            string key = Key(name);
             Sprite sprite;
-            if (!m_thumbnails.TryGetValue(Key(name), out sprite))
+            if (!m_thumbnails.TryGetValue(key, out sprite))
             {
-                sprite = Placeholder(Key(name));
-                m_thumbnails[Key(name)] = sprite;
+                sprite = Placeholder(key);
+                m_thumbnails[key] = sprite;
             }
             return sprite;
         }
