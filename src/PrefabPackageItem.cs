@@ -73,6 +73,7 @@ public class PrefabPackageItem : MonoBehaviour
         this.Thumbnail = null;
         this.BookMarkIcon = null;
         this.NewIcon = null;
+        Destroy(this.sprite);
         this.sprite = null;
         this.type = 0;
         this.key = "";

@@ -149,7 +149,7 @@ public class PrefabSettingLevelData : MonoBehaviour
 
         _nValue += 100;
         int _max = int.MaxValue;
-        if (-1 < _nIndex && _nIndex < 28)
+        if (-1 < _nIndex && _nIndex < 29)
         {
             _max = LevelSettingPage.Instance.GetLevelData(_nIndex + 1);
         }
@@ -169,7 +169,7 @@ public class PrefabSettingLevelData : MonoBehaviour
         _nValue -= 100;
 
         int _min = 0;
-        if (0 < _nIndex && _nIndex < 29)
+        if (0 < _nIndex && _nIndex < 30)
         {
             _min = LevelSettingPage.Instance.GetLevelData(_nIndex - 1);
         }

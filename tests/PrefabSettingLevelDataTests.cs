@@ -75,6 +75,13 @@ public class PrefabSettingLevelDataTests
         for (int i = 0; i < 20; i++)
             m_page.levelDatas[0].DownValue();
         Assert.Equal(100, m_page.GetLevelData(0));
+
+        for (int i = 0; i < 20; i++)
+            m_page.levelDatas[28].UpValue();
+        Assert.Equal(29900, m_page.GetLevelData(28));
+        for (int i = 0; i < 20; i++)
+            m_page.levelDatas[29].DownValue();
+        Assert.Equal(30000, m_page.GetLevelData(29));
     }
 
     [Fact]
