@@ -5,10 +5,10 @@ public class Nativeuart : Singleton<Nativeuart> {
     private AndroidJavaObject context;
     private AndroidJavaClass unityPlayer;
     private bool _buffer_check;
-    int _nSerialTpye = 0;
+    int _nSerialType = 0;
     int _nAndroidSDK = 0;
     System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
-    #region Andorid Method
+    #region Android Method
     public void StartA() {
         if (Application.platform == RuntimePlatform.Android) {
             nu = new AndroidJavaClass("com.fentador.nativeuart.nativeuartUSB2.NativeuartUSB");
@@ -80,7 +80,7 @@ public class Nativeuart : Singleton<Nativeuart> {
             }
             Invoke("Connect", 2f);
             // Type is reset so the next identification reply decides sensor or keypad again.
-            _nSerialTpye = 0;
+            _nSerialType = 0;
         }
     }
     public void MsgSerlalError(string _sMsg) {
@@ -100,12 +100,12 @@ public class Nativeuart : Singleton<Nativeuart> {
 
         // The connection flag cleared depends on which device identified itself last; type 0
         // clears neither.
-        if (_nSerialTpye == 1) {
+        if (_nSerialType == 1) {
             MHSerialInterface.Instance.bIsConnectSensor = false;
-        } else if (_nSerialTpye == 2) {
+        } else if (_nSerialType == 2) {
             MHSerialInterface.Instance.bIsConnectKeypad = false;
         }
-        _nSerialTpye = 0;
+        _nSerialType = 0;
     }
 
     public void MsgReadData(string _sMsg) {
@@ -113,11 +113,11 @@ public class Nativeuart : Singleton<Nativeuart> {
             // Longer messages are handed over whole; the type flag is updated only when the text
             // names DEV or ARCADE, otherwise the last known type is kept.
             if (_sMsg.Contains("DEV")) {
-                _nSerialTpye = 1;
+                _nSerialType = 1;
             } else if (_sMsg.Contains("ARCADE")) {
-                _nSerialTpye = 2;
+                _nSerialType = 2;
             }
-            MHSerialInterface.Instance.OnRecv(_sMsg, _nSerialTpye);
+            MHSerialInterface.Instance.OnRecv(_sMsg, _nSerialType);
         } else {
 
             // Single characters (and empty strings) go to the framing buffer instead of straight
@@ -142,11 +142,11 @@ public class Nativeuart : Singleton<Nativeuart> {
             stringBuilder.Clear();
 
             if (sData.Contains("DEV")) {
-                _nSerialTpye = 1;
+                _nSerialType = 1;
             } else if (sData.Contains("ARCADE")) {
-                _nSerialTpye = 2;
+                _nSerialType = 2;
             }
-            MHSerialInterface.Instance.OnRecv(sData, _nSerialTpye);
+            MHSerialInterface.Instance.OnRecv(sData, _nSerialType);
         } else if (_buffer_check) {
             stringBuilder.Append(_char);
         }

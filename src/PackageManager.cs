@@ -63,7 +63,7 @@ namespace PackageIO
         /// <summary>
         /// One thumbnail a game, shared by its (MASTER) and (SLAVE) entries.
         /// </summary>
-        public Sprite GetNetworkThumnail(string name)
+        public Sprite GetNetworkThumbnail(string name)
         {
             string key = Key(name);
             Sprite sprite;

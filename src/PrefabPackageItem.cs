@@ -105,7 +105,7 @@ public class PrefabPackageItem : MonoBehaviour
         }
 
         // change is false so loading a row does not write the bookmark back to PackageManager.
-        this.BookMakrCheck(bookmark, false);
+        this.BookMarkCheck(bookmark, false);
 
         this.gameObject.SetActive(true);
     }
@@ -127,7 +127,7 @@ public class PrefabPackageItem : MonoBehaviour
         {
             key = strName.Replace("(MASTER)", "");
             key = key.Replace("(SLAVE)", "");
-            this.Thumbnail.sprite = PackageManager.Instance.GetNetworkThumnail(strName);
+            this.Thumbnail.sprite = PackageManager.Instance.GetNetworkThumbnail(strName);
             // type is set to 1 only here and cleared only in ResetItem, so a reused row keeps 1
             // until reset.
             type = 1;
@@ -148,7 +148,7 @@ public class PrefabPackageItem : MonoBehaviour
             this.NewIcon.SetActive(false);
         }
 
-        this.BookMakrCheck(packageInformation.book, false);
+        this.BookMarkCheck(packageInformation.book, false);
 
         this.gameObject.SetActive(true);
     }
@@ -157,7 +157,7 @@ public class PrefabPackageItem : MonoBehaviour
     /// bookmarkImages needs two entries: index 0 is bookmarked, 1 is not. With change true the
     /// state is saved under strName.
     /// </summary>
-    public void BookMakrCheck(bool bookmark, bool change = true)
+    public void BookMarkCheck(bool bookmark, bool change = true)
     {
 
         if( bookmark )

@@ -84,7 +84,7 @@ public class PrefabPackageItemTests : IDisposable
         m_item.SetItem(2, Package("SPACE RACE", 1));
         Assert.Equal("SPACE RACE(SLAVE)", m_item.strName);
         Assert.False(m_row.transform.Find("New Game Image").gameObject.activeSelf);
-        Assert.Same(PackageManager.Instance.GetNetworkThumnail("SPACE RACE(MASTER)"), Part("Thumbnail Image").sprite);
+        Assert.Same(PackageManager.Instance.GetNetworkThumbnail("SPACE RACE(MASTER)"), Part("Thumbnail Image").sprite);
         Assert.Equal("SPACE RACE", Part("Thumbnail Image").sprite.name);
         Assert.Null(PackageManager.Instance.GetPackage("SPACE"));
     }
@@ -93,11 +93,11 @@ public class PrefabPackageItemTests : IDisposable
     public void BookmarkIsSavedAndReadBack()
     {
         m_item.SetItem(0, Package("BALLOON POP"));
-        m_item.BookMakrCheck(true);
+        m_item.BookMarkCheck(true);
         Assert.Same(m_bookmarks[0], Part("Bookmark Image").sprite);
         Load(Assets);
         Assert.True(Package("BALLOON POP").book);
-        m_item.BookMakrCheck(false);
+        m_item.BookMarkCheck(false);
         Assert.Same(m_bookmarks[1], Part("Bookmark Image").sprite);
         Assert.False(Package("BALLOON POP").book);
         Assert.Equal(0, PlayerPrefs.GetInt("BALLOON POP"));
