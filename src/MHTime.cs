@@ -30,16 +30,15 @@ public class MHTime : Singleton<MHTime>
 
     
     /// <summary>
-    /// The value named mili holds whole seconds; minutes do not wrap at 60. Example: 125430 ms
-    /// gives "02:05:43".
+    /// Minutes do not wrap at 60. Example: 125430 ms gives "02:05:43".
     /// </summary>
     public static string DisplayTime(int nMS)
     {
         var time = "";
-        int mili = (int)(nMS / 1000);
+        int totalSeconds = nMS / 1000;
         int centi = (nMS % 1000) / 10;
-        int min = mili / 60;
-        int sec = mili % 60;
+        int min = totalSeconds / 60;
+        int sec = totalSeconds % 60;
 
         time += min < 10 ? "0" : "";
         time += min.ToString() + ":";
@@ -57,10 +56,10 @@ public class MHTime : Singleton<MHTime>
     /// </summary>
     public static int[] ChangeTimeArray(int nMS)
     {
-        int mili = (int)(nMS / 1000);
-        int sec = mili % 60;
-        int min = mili / 60 % 60;
-        int hour = mili / 60 / 60;
+        int totalSeconds = nMS / 1000;
+        int sec = totalSeconds % 60;
+        int min = totalSeconds / 60 % 60;
+        int hour = totalSeconds / 60 / 60;
 
 
 
