@@ -55,14 +55,14 @@ public class MHTouchesEvent : Singleton<MHTouchesEvent> {
     /// </summary>
     public void MultiTouchEventDevice()
     {
-        int nTouchIndex = Input.touchCount;
+        int nTouchCount = Input.touchCount;
 
-        if( nTouchIndex == 0 )
+        if( nTouchCount == 0 )
             return;
 
         STouchData touchData = m_touchData;
 
-        for (int i = 0; i < nTouchIndex; i++)
+        for (int i = 0; i < nTouchCount; i++)
         {
             Touch touch = Input.GetTouch(i);
 
@@ -72,7 +72,7 @@ public class MHTouchesEvent : Singleton<MHTouchesEvent> {
         // Sorting puts each phase list in fingerId order whatever the GetTouch index order.
         m_touchesList.Sort(SortFingerId);
 
-        for (int i = 0; i < nTouchIndex; i++)
+        for (int i = 0; i < nTouchCount; i++)
         {
             Touch touch = m_touchesList[i];
 
@@ -121,13 +121,13 @@ public class MHTouchesEvent : Singleton<MHTouchesEvent> {
     /// </summary>
     public void SingleTouchEventDevice()
     {
-        int nTouchIndex = Input.touchCount;
+        int nTouchCount = Input.touchCount;
 
-        if( nTouchIndex == 0 )
+        if( nTouchCount == 0 )
             return;
 
 
-        for( int i = 0; i < nTouchIndex; ++i )
+        for( int i = 0; i < nTouchCount; ++i )
         {
                  Touch touch = Input.GetTouch(i);
                 if( touch.fingerId == 0 ){
