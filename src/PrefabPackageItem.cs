@@ -230,9 +230,8 @@ public class PrefabPackageItem : MonoBehaviour
                         // This renames the row to the resolved package, so later bookmark saves
                         // use that name.
                         this.strName = packageInformation.name;
-                        string package = packageInformation.package;
 
-                        PackageManager.Instance.RunItem(strName, package);
+                        PackageManager.Instance.RunItem(strName, packageInformation.package);
                     }
                     else if(packageInformations.Length == 2)
                     {
